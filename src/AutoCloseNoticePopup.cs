@@ -30,6 +30,7 @@ public class AutoCloseNoticePopup : PopupBase
 	public override void ShowPopup()
 	{
 		base.ShowPopup();
+		StartCoroutine(HidingNotice());
 	}
 
 	public override void HidePopup()
@@ -48,11 +49,13 @@ public class AutoCloseNoticePopup : PopupBase
 	}
 
 	/// <summary>
-	/// Fades alpha from 1 to 0 over hidingTime; e.g. with 1s at 0.25s elapsed alpha is 0.75. Alpha
-	/// may dip below 0 on the last frame.
+	/// Waits showTime, then fades alpha from 1 to 0 over hidingTime; e.g. with 1s at 0.25s elapsed
+	/// alpha is 0.75. Alpha may dip below 0 on the last frame.
 	/// </summary>
 	private IEnumerator HidingNotice()
 	{
+        yield return new WaitForSeconds(this.showTime);
+
         float nowRemainTime = this.hidingTime;
         bool isHiding = true;
 

@@ -150,6 +150,7 @@ public class BFServerTest : MonoBehaviour
     /// </summary>
     void _Login(BFServer s, string test_id)
     {
+        s.setPushCallback(RouteMessage, test_id);
         s.connect(
             "1.0.0",
             "ios",

@@ -47,7 +47,7 @@ public class ServerLoading : AutoSingleton<ServerLoading> {
     /// 로딩하는 뭐 그런 그림보여주기
     /// </summary>
     public void ShowServerLoadingWithoutBlocker() {
-        pmf.SendEvent("ShowServerLoading");
+        pmf.SendEvent(Constants.Events.SHOW_SERVER_LOADING_WITHOUT_BLOCKER);
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public class ServerLoading : AutoSingleton<ServerLoading> {
     /// </summary>
     public void HideServerLoading()
     {
-        pmf.SendEvent("ShowServerLoading");
+        pmf.SendEvent(Constants.Events.HIDE_SERVER_LOADING);
     }
 
     /// <summary>
