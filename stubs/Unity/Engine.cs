@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): not the engine, a plain host that lets the game's
 // scripts run. Objects live in one scene; the host calls Engine.RunFrame to run one frame
-// (Start, Update, coroutines, LateUpdate) and Engine.Reset to empty the scene.
+// (Start, Update, coroutines, LateUpdate) and Engine.Reset to empty the scene and restart the clock.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,6 +37,8 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray()) Object.DestroyImmediate(go);
             routines.Clear();
+            Time.time = 0f;
+            Time.frameCount = 0;
         }
 
         static List<MonoBehaviour> Behaviours()
