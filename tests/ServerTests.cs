@@ -216,11 +216,11 @@ public class ServerTests : Scene
         for (int i = 0; i < 3; i++) Send(i, "ready");
         Expect("p1<begin:", "p1<card:", "p1<request_bet:p0");
 
-        Send(1, "bet", "{'type':'call'}");
         Send(0, "bet", "{'type':'raise','pot':300}");
         Expect("p1<betting:p0", "p1<request_bet:p1");
         Send(1, "bet", "{'type':'fold'}");
         Expect("p0<betting:p1", "p0<request_bet:p2");
+        Send(1, "bet", "{'type':'call'}");
         Send(2, "bet", "{'type':'raise'}");
         Expect("p1<betting:p2", "p1<request_bet:p0");
         Send(0, "bet", "{'type':'call'}");
@@ -238,6 +238,6 @@ public class ServerTests : Scene
         Expect("p0<result:" + winner, "p1<result:" + winner);
         server.Stop();
         Assert.DoesNotContain("p1<final_round:", pushes);
-        Assert.Equal("p0<betting:p0", pushes.Find(p => p.StartsWith("p0<betting")));
+        Assert.Single(pushes.FindAll(p => p == "p0<betting:p1"));
     }
 }
