@@ -104,8 +104,7 @@ public class BattleTests : Scene
         using (var server = new RecordingServer())
         {
             BFServer.serverURL = server.url;
-            string connected = "pending";
-            MonoSingleton<BFServerManager>.instance.GetServer().connect("1.0.0", "ios", false, (e, r) => connected = e);
+            ConnectManager();
             GamblerProfile me = Profile("me", 0);
             me.receivedUnitSet = new List<Unit> { MakeUnit(7), MakeUnit(9, "Demon") };
             me.gambler.SetVault(Json("{'vault0':[{'id':'v1','damage':9},{'id':'v2','damage':3},{'id':'v3','damage':7,'attribute':'Nature'}]}"));
@@ -145,7 +144,6 @@ public class BattleTests : Scene
             rows[1].OnSelected();
             Assert.True(set.btnChooseVaultUnit.isEnabled && ui.IsSelectedVault);
             Assert.Equal("ONEPAIR", me.lbMiniUnitCombo.text);
-            Assert.True(FramesUntil(() => connected != "pending"));
             ui.SendPushForced();
             Assert.True(FramesUntil(() => server.Params("choose") != null));
             Assert.Equal("v3", server.Params("choose")["id"]);
@@ -327,9 +325,7 @@ public class BattleTests : Scene
         using (var server = new RecordingServer())
         {
             BFServer.serverURL = server.url;
-            string connected = "pending";
-            MonoSingleton<BFServerManager>.instance.GetServer().connect("1.0.0", "ios", false, (e, r) => connected = e);
-            Assert.True(FramesUntil(() => connected != "pending"));
+            ConnectManager();
             Singleton<GameData>.instance.tutorial = false;
             TutorialManager tutorial = Tutorial();
             tutorial.CompleteTutorial();

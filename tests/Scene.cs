@@ -68,6 +68,25 @@ public abstract class Scene : IDisposable
         return new Unit(Json("{'damage':" + damage + ",'attribute':'" + attribute + "','name':'Fire Imp'" + extra + "}"));
     }
 
+    /// <summary>Starts the stand-in game server on a free port and points BFServer at it.</summary>
+    protected static GameServer.Server StartGameServer()
+    {
+        int port = RecordingServer.FreePort();
+        var server = new GameServer.Server(port);
+        server.Start();
+        BFServer.serverURL = "ws://127.0.0.1:" + port + "/";
+        return server;
+    }
+
+    /// <summary>Connects BFServerManager's server to the address set.</summary>
+    protected static void ConnectManager()
+    {
+        string error = "pending";
+        MonoSingleton<BFServerManager>.instance.GetServer().connect("1.0.0", "ios", false, (e, r) => error = e);
+        Xunit.Assert.True(FramesUntil(() => error != "pending"));
+        Xunit.Assert.Null(error);
+    }
+
     /// <summary>What Debug wrote while the action ran.</summary>
     protected static string Logged(Action action)
     {

@@ -84,10 +84,7 @@ public class ServerTests : Scene
     [Fact]
     public void ServerTestScenePlaysAGameToItsResult()
     {
-        int port = RecordingServer.FreePort();
-        var server = new GameServer.Server(port);
-        server.Start();
-        BFServer.serverURL = "ws://127.0.0.1:" + port + "/";
+        GameServer.Server server = StartGameServer();
         try
         {
             string log = Logged(() => Assert.True(Example.RunServerTestScene(60)));
@@ -101,20 +98,13 @@ public class ServerTests : Scene
     [Fact]
     public void SetUserAnswersThroughCallbackSetUser()
     {
-        int port = RecordingServer.FreePort();
-        var server = new GameServer.Server(port);
-        server.Start();
-        BFServer.serverURL = "ws://127.0.0.1:" + port + "/";
-        BFServerManager manager = MonoSingleton<BFServerManager>.instance;
-        string connectError = "pending";
-        manager.GetServer().connect("1.0.0", "ios", false, (e, r) => connectError = e);
-        Assert.True(FramesUntil(() => connectError != "pending"));
-        Assert.Null(connectError);
+        GameServer.Server server = StartGameServer();
+        ConnectManager();
 
         Hashtable reply = null;
         BFServerCallback answer = (e, r) => reply = r;
         BFServerManager.CallbackSetUser += answer;
-        manager.SetUser("tutorial", 1);
+        MonoSingleton<BFServerManager>.instance.SetUser("tutorial", 1);
         Assert.True(FramesUntil(() => reply != null));
         BFServerManager.CallbackSetUser -= answer;
         server.Stop();
@@ -184,10 +174,7 @@ public class ServerTests : Scene
     [Fact]
     public void ServerSkipsFoldsReopensOnARaiseAndAsksOnlyTheUnfoldedToChoose()
     {
-        int port = RecordingServer.FreePort();
-        var server = new GameServer.Server(port);
-        server.Start();
-        BFServer.serverURL = "ws://127.0.0.1:" + port + "/";
+        GameServer.Server server = StartGameServer();
         players = new BFServer[3];
         var vault = new string[3];
         var damage = new int[3];

@@ -143,8 +143,6 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
         public static Object FindObjectOfType(Type type)
         {
             foreach (GameObject go in Engine.objects)

@@ -167,7 +167,6 @@ public class UIWrapContent : MonoBehaviour
 
     public int itemSize = 100;
     public int minIndex;
-    public int maxIndex;
     public OnInitializeItem onInitializeItem;
 }
 
@@ -180,8 +179,8 @@ public class SpringPanel : MonoBehaviour
     void Update()
     {
         UIPanel panel = GetComponent<UIPanel>();
-        Vector2 to = -target;
-        panel.clipOffset = new Vector2(Mathf.Lerp(panel.clipOffset.x, to.x, strength * Time.deltaTime), Mathf.Lerp(panel.clipOffset.y, to.y, strength * Time.deltaTime));
+        float t = strength * Time.deltaTime;
+        panel.clipOffset = new Vector2(Mathf.Lerp(panel.clipOffset.x, -target.x, t), Mathf.Lerp(panel.clipOffset.y, -target.y, t));
     }
 }
 
