@@ -227,11 +227,9 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             task = url.StartsWith("file://") ? Task.Run(() => File.ReadAllBytes(new Uri(url).LocalPath)) : client.GetByteArrayAsync(url);
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return task.IsCompleted; } }
         public override bool keepWaiting { get { return !isDone; } }
         public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
