@@ -30,7 +30,8 @@ public class AutoCloseNoticePopup : PopupBase
 	public override void ShowPopup()
 	{
 		base.ShowPopup();
-		StartCoroutine(HidingNotice());
+		StopCoroutine("HidingNotice");
+		StartCoroutine("HidingNotice");
 	}
 
 	public override void HidePopup()

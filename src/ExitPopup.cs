@@ -28,9 +28,8 @@ public class ExitPopup : PopupBase
 	{
         canClick = false;
 
-        // StopCoroutine with a new enumerator instance does not stop the earlier run.
-        StopCoroutine(WaitCanClick());
-        StartCoroutine(WaitCanClick());
+        StopCoroutine("WaitCanClick");
+        StartCoroutine("WaitCanClick");
 
 		base.OnSpawnPopup();
 	}

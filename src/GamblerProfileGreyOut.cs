@@ -28,6 +28,8 @@ public class GamblerProfileGreyOut : MonoBehaviour
 		{
 			return;
 		}
+		
+		MakeClear();
 	}
 	
 	public void MakeClear()

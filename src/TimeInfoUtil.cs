@@ -52,8 +52,8 @@ public class TimeInfoUtil : AutoSingleton<TimeInfoUtil>
     // 시차차이 를 알 수 있음
     public string currentOffsetString
     {
-        // Uses the Hours and Minutes parts with no plus sign, so a +9:00 offset gives "09:00".
-        get { return string.Format("{0:00}:{1:00}", currentOffset.Hours, currentOffset.Minutes); }
+        // Uses the Hours and Minutes parts with no plus sign, so a +9:00 offset gives "09:00" and -3:30 gives "-03:30".
+        get { return string.Format("{0:00}:{1:00}", currentOffset.Hours, Math.Abs(currentOffset.Minutes)); }
     }
     // DST details.
     public DaylightTime daylight

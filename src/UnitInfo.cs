@@ -21,6 +21,7 @@ public class UnitInfo : MonoBehaviour
 	public UILabel lbComboDamage;
 	public UILabel lbTotalDamage;
 	public GameObject effectCombo;
+	public GameObject effectTurn;
 	
 	public UISprite imgVictoryMark;
 	public UISprite imgXMark;
@@ -247,6 +248,9 @@ public class UnitInfo : MonoBehaviour
 
 	public void ShowUnitTurnEffect(bool isShow)
 	{
+		if (effectTurn != null) {
+			effectTurn.SetActive(isShow);
+		}
 	}
 
 	/// <summary>

@@ -17,6 +17,8 @@ public class BattleTests : Scene
             u.lbComboDamage = Child(u.transform).AddComponent<UILabel>();
             u.lbTotalDamage = Child(u.transform).AddComponent<UILabel>();
             u.effectCombo = Child(u.transform, "combo");
+            u.effectTurn = Child(u.transform, "turn");
+            u.effectTurn.SetActive(false);
             u.imgVictoryMark = Child(u.transform).AddComponent<UISprite>();
             u.imgXMark = Child(u.transform).AddComponent<UISprite>();
             u.panel = u.gameObject.AddComponent<UIPanel>();
@@ -84,7 +86,8 @@ public class BattleTests : Scene
         Assert.Equal(1f, chosen.imgVictoryMark.alpha);
         Assert.False(winner.unitInfos[2].imgVictoryMark.gameObject.activeSelf);
         Assert.Equal(new[] { "Victory", "LookAtVictor" }, winner.pmf.sentEvents);
-        Assert.Equal("HIGH_RANK", battle.lbBattleIndicator.text);
+        Assert.Equal("The higher rank wins the tie!", battle.lbBattleIndicator.text);
+        Assert.True(chosen.effectTurn.activeSelf);
         Assert.Equal(new[] { "Show" }, battle.battleIndicatorFSM.sentEvents);
 
         tie.HideWinnerTurnEffect();
@@ -94,7 +97,7 @@ public class BattleTests : Scene
         tie.HideGrandUnitInfo();
         Frames(4);
         Assert.Equal(0f, chosen.imgVictoryMark.alpha);
-        Assert.False(winner.effectUnitCircle.activeSelf || winner.effectUnitSelect.activeSelf);
+        Assert.False(winner.effectUnitCircle.activeSelf || winner.effectUnitSelect.activeSelf || chosen.effectTurn.activeSelf);
         Assert.Equal(55, chosen.panel.depth);
     }
 

@@ -378,6 +378,10 @@ public class FoundationTests : Scene
         grey.MakeClear();
         Assert.Equal(Color.red, first.color);
         Assert.Equal(Color.white, second.color);
+        grey.MakeGreyOut();
+        grey.ResetGame();
+        Assert.Equal(Color.red, first.color);
+        Assert.Equal(Color.white, second.color);
 
         var thumb = new Texture2D(2, 2) { name = "human_fireimp" };
         UnitThumbLinker linker = Make<UnitThumbLinker>(l => l.unitThumbs = new[] { thumb, null });
@@ -391,9 +395,12 @@ public class FoundationTests : Scene
         Frames(1);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 
+        Environment.SetEnvironmentVariable("TZ", "Pacific/Marquesas");
+        TimeZoneInfo.ClearCachedData();
         string log = Logged(() => Assert.NotNull(AutoSingleton<TimeInfoUtil>.Instance));
-        TimeSpan offset = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now);
-        Assert.Contains("UTC offset string : " + string.Format("{0:00}:{1:00}", offset.Hours, offset.Minutes), log);
+        Environment.SetEnvironmentVariable("TZ", null);
+        TimeZoneInfo.ClearCachedData();
+        Assert.Contains("UTC offset string : -09:30", log);
 
         AdMobManager ads = AutoSingleton<AdMobManager>.Instance;
         Frames(1);

@@ -88,6 +88,10 @@ public class PopupTests : Scene
         popup.OnClickedYes();
         popup.OnClickedNo();
         Frames(3);
+        popup.OnSpawnPopup();
+        Frames(1);
+        popup.OnClickedNo();
+        Frames(2);
         popup.OnClickedYes();
         Assert.True(popup.gameObject.activeSelf);
         Assert.Equal(quits, Application.quitCount);
@@ -102,6 +106,8 @@ public class PopupTests : Scene
     {
         AutoCloseNoticePopup notice = Popup<AutoCloseNoticePopup>();
         notice.OnSpawnPopup();
+        notice.ShowPopup();
+        Frames(12, 0.125f);
         notice.ShowPopup();
         Frames(15, 0.125f);
         Assert.Equal(1f, notice.lbMessage.alpha);
@@ -250,6 +256,9 @@ public class PopupTests : Scene
         Assert.False(MonoSingleton<PopupManager>.instance.inputBlock.enabled);
         Frames(20);
         Assert.Equal(675f, panel.clipOffset.x, 0);
+        helper.ResetGrid(25, (go, wrap, real) => { });
+        Frames(2);
+        Assert.Equal(0f, panel.clipOffset.x);
     }
 
     [Fact]

@@ -181,6 +181,11 @@ public class SpringPanel : MonoBehaviour
         UIPanel panel = GetComponent<UIPanel>();
         float t = strength * Time.deltaTime;
         panel.clipOffset = new Vector2(Mathf.Lerp(panel.clipOffset.x, -target.x, t), Mathf.Lerp(panel.clipOffset.y, -target.y, t));
+        if (System.Math.Abs(panel.clipOffset.x + target.x) < 0.01f && System.Math.Abs(panel.clipOffset.y + target.y) < 0.01f)
+        {
+            panel.clipOffset = new Vector2(-target.x, -target.y);
+            enabled = false;
+        }
     }
 }
 
