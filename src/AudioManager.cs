@@ -80,7 +80,7 @@ public class AudioManager : MonoSingleton<AudioManager>
 		for (int i = 0; i < unitSound.Length; i++) 
 		{
 			// When a unit clip shares a name with an entry in sound, the sound entry is kept.
-			if(!soundDic.ContainsKey(unitSound[i].name))
+			if(unitSound[i] != null && !soundDic.ContainsKey(unitSound[i].name))
 			{
 				soundDic.Add(unitSound[i].name, unitSound[i]);	
 			}
@@ -132,7 +132,7 @@ public class AudioManager : MonoSingleton<AudioManager>
 	{
 		playingBGM = bgm;
 		// bgm must be a key in bgmDic, or the indexer throws.
-		StartCoroutine(FadeToMusic(bgmDic[bgm]));
+		StartCoroutine(FadeToMusic(bgmDic[bgm], volume));
 	}
 
 	public void SemiFade()
@@ -147,9 +147,9 @@ public class AudioManager : MonoSingleton<AudioManager>
 		StartCoroutine(FadeOut(0.5f));
 	}
 	
-	IEnumerator FadeToMusic(AudioClip clip, bool loop=true, float duration = 1.0f)
+	IEnumerator FadeToMusic(AudioClip clip, float volume, bool loop=true, float duration = 1.0f)
 	{
-		// For the same clip, only the volume fades back to MusicVolume; playback is not restarted.
+		// For the same clip, only the volume fades back to the given volume; playback is not restarted.
 		if(clip != audio.clip)
 		{
 			if(audio.clip != null)
@@ -162,7 +162,7 @@ public class AudioManager : MonoSingleton<AudioManager>
 			audio.Play();
 		}
 		
-		StartCoroutine(FadeTo(MusicVolume, duration));
+		StartCoroutine(FadeTo(volume, duration));
 	}
 	
 	IEnumerator FadeTo(float volume, float duration = 1.0f)
@@ -182,9 +182,10 @@ public class AudioManager : MonoSingleton<AudioManager>
 	IEnumerator FadeOut(float duration = 2.0f)
 	{
 		RealtimeDuration delay = new RealtimeDuration(duration);
+		float starting = audio.volume;
 		while(!delay.IsDone())
 		{
-			audio.volume = Mathf.Lerp(MusicVolume, 0f, delay.Value01());
+			audio.volume = Mathf.Lerp(starting, 0f, delay.Value01());
 			yield return null;
 		}
 		

@@ -369,7 +369,8 @@ public class BFServerTest : MonoBehaviour
     }
 
     /// <summary>
-    /// Polls every 0.3 seconds until the remaining count reaches exactly zero.
+    /// Polls every 0.3 seconds until the remaining count reaches zero or below, since more players
+    /// than counted may have been flagged.
     /// </summary>
     IEnumerator WaitTestDone(string method)
     {
@@ -380,7 +381,7 @@ public class BFServerTest : MonoBehaviour
         do
         {
             yield return new WaitForSeconds(0.3f);
-        } while (_getRemainPushCount(method) != 0);
+        } while (_getRemainPushCount(method) > 0);
 
         Debug.Log(string.Format("WAIT-DONE: {0}", method));
 
@@ -499,7 +500,7 @@ public class BFServerTest : MonoBehaviour
         yield return StartCoroutine("WaitTestDone", "request_bet");
 
         arg["type"] = "call";
-        arg.Remove("amount");
+        arg.Remove("pot");
         s2_.send("bet", arg);
 
         yield return StartCoroutine("WaitTestDone", "betting");
@@ -537,7 +538,7 @@ public class BFServerTest : MonoBehaviour
         yield return StartCoroutine("WaitTestDone", "request_bet");
 
         arg["type"] = "call";
-        arg.Remove("amount");
+        arg.Remove("pot");
         s2_.send("bet", arg);
 
         yield return StartCoroutine("WaitTestDone", "betting");

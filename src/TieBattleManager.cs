@@ -101,7 +101,7 @@ public class TieBattleManager : MonoBehaviour
 		Debug.LogWarning("Tie Winner Index : " + winnerTieSet.tieIndex);
 		for(int i=0; i<loserTies.Count; ++i)
 		{
-			Debug.LogWarning("Tie Loser Index : " + loserTies[i].gambler.gambler.social_id + " : " + loserTies[i].tieIndex);
+			Debug.LogWarning("Tie Loser Index : " + (loserTies[i].gambler != null ? loserTies[i].gambler.gambler.social_id : "(no profile)") + " : " + loserTies[i].tieIndex);
 		}
 	}
 	

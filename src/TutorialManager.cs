@@ -356,6 +356,7 @@ public class TutorialManager : MonoSingleton<TutorialManager>
 	
 	private void CallbackSetTutorial(string error, Hashtable result)
 	{
+		BFServerManager.CallbackSetUser -= CallbackSetTutorial;
 		// Advances whether or not error is set.
 		gambleManagerFSM.SendEvent("Next");
 	}

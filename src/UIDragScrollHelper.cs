@@ -162,7 +162,7 @@ public class UIDragScrollHelper : MonoBehaviour
 
         // More entries than pooled items: the pool covers the first rows and UIWrapContent
         // recycles them. Real indices are passed negated (0, -1, -2...), so minIndex for 25
-        // entries is -24.
+        // entries is -24; a horizontal wrap counts up instead, from 0 to 24.
         if (childCont > prepareItemCount) {
             for (int i = 0; i < prepareItemCount; ++i) {
                 itemDelegate(realItemList[i], -1, -i);
@@ -172,11 +172,12 @@ public class UIDragScrollHelper : MonoBehaviour
             if (grid.arrangement == UIGrid.Arrangement.Horizontal) {
                 // Truncated to int, so a cell of 80.5 gives 80.
                 wrapContent.itemSize = (int)grid.cellWidth;
+                wrapContent.maxIndex = childCont - 1;
             } else if (grid.arrangement == UIGrid.Arrangement.Vertical) {
                 wrapContent.itemSize = (int)grid.cellHeight;
             }
             wrapContent.onInitializeItem = itemDelegate;
-            wrapContent.minIndex = -childCont + 1;
+            wrapContent.minIndex = grid.arrangement == UIGrid.Arrangement.Horizontal ? 0 : -childCont + 1;
         } else {
             // Bounded by both counts, so a zero or negative childCont calls nothing.
             for (int i = 0; i < childCont && i < realItemList.Count; ++i) {
@@ -256,8 +257,8 @@ public class UIDragScrollHelper : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         SpringPanel sp = NGUITools.AddMissingComponent<SpringPanel>(parentUIPanel.gameObject);
-        // Negated because moving the panel by d shifts its clip offset by -d.
-        sp.target = -newParentPanelUIOffset;
+        // The spring moves the panel to this position and shifts its clip offset by the opposite.
+        sp.target = newParentTransformPosition;
         sp.strength = 8;
         sp.enabled = true;
 

@@ -144,9 +144,8 @@ public class Unit
     {
         get
         {
-            // Built from the localized name rather than the raw-name key used by ability, so the
-            // two keys can differ.
-            string str = abilityPrefix + name;
+            // The same raw-name key that ability looks up.
+            string str = abilityPrefix + GetUnitIDFromUnitName();
             return str;
         }
     }

@@ -61,6 +61,7 @@ public class UnitInfo : MonoBehaviour
 	{
 		isComboEffectOn = false;
 		ShowUnitInfo(false);
+		activeUnit = null;
 		unit = null ;
 	}
 

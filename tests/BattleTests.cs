@@ -63,7 +63,7 @@ public class BattleTests : Scene
         });
         Frames(1);
         var results = new ArrayList { Result("w", 30, "Human"), Result("l", 40, "Human"), Result("w", 50, "Human"), Result("w", 50, "Rage"),
-            Result("l", 99, "Demon", "SAME"), Result("l", 45, "Demon"), Result("l", 99, "Rage") };
+            Result("l", 99, "Demon", "SAME"), Result("l", 45, "Demon"), Result("x", 10, "Human"), Result("l", 99, "Rage") };
         var tie = Make<TieBattleManager>();
         string log = Logged(() => tie.SetTieData(results));
         Assert.Contains("Tie Winner Index : 4", log);
@@ -206,7 +206,7 @@ public class BattleTests : Scene
         Assert.False(card.imgXMark.gameObject.activeSelf);
         Assert.Equal(1f, card.imgVictoryMark.alpha);
 
-        card.SetUnit(null);
+        card.SendMessage("ResetGame");
         card.SetUnit2(MakeUnit(12, "Rage"));
         card.ShowUnitInfo(true);
         Assert.Equal("Q", card.lbDamage.text);
@@ -337,6 +337,9 @@ public class BattleTests : Scene
             Assert.True(FramesUntil(() => tutorial.gambleManagerFSM.sentEvents.Count > 0));
             Assert.Equal(1.0, server.Params("set_user")["tutorial"]);
             Assert.Equal("Next", tutorial.gambleManagerFSM.sentEvents[0]);
+            tutorial.CompleteTutorial();
+            Assert.True(FramesUntil(() => tutorial.gambleManagerFSM.sentEvents.Count > 1));
+            Assert.Equal(2, tutorial.gambleManagerFSM.sentEvents.Count);
         }
     }
 

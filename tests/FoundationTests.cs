@@ -62,12 +62,14 @@ public class FoundationTests : Scene
             a.gameObject.AddComponent<AudioSource>();
             a.bgm = new AudioClip[0];
             a.sound = new[] { Clip("click"), null };
-            a.unitSound = new AudioClip[0];
+            a.unitSound = new[] { null, Clip("roar") };
             a.soundSource = new[] { source };
         });
         audio.PlaySound("click", 0f);
         Assert.Contains("(missing) sound file is null", Logged(() => audio.PlaySound("missing")));
         Assert.Empty(source.oneShots);
+        audio.PlaySound("roar");
+        Assert.Single(source.oneShots);
         audio.MusicVolume = 0.25f;
         Assert.Equal(0.25f, audio.audio.volume);
     }

@@ -211,6 +211,7 @@ public class PopupTests : Scene
         GameObject item = new GameObject("item");
         var root = new GameObject("scroll");
         root.SetActive(false);
+        root.transform.localPosition = new Vector3(40, 0, 0);
         panel = root.AddComponent<UIPanel>();
         view = root.AddComponent<UIScrollView>();
         indicator = root.AddComponent<UIDragScrollEndIndicator>();
@@ -244,7 +245,8 @@ public class PopupTests : Scene
         helper.ResetGrid(25, (go, wrap, real) => filled.Add(real));
         Assert.Equal(8, filled.Count);
         UIWrapContent wrap = helper.GetComponent<UIWrapContent>();
-        Assert.Equal(-24, wrap.minIndex);
+        Assert.Equal(0, wrap.minIndex);
+        Assert.Equal(24, wrap.maxIndex);
         Assert.Equal(100, wrap.itemSize);
 
         panel.width = 550;
@@ -252,7 +254,7 @@ public class PopupTests : Scene
         Assert.True(MonoSingleton<PopupManager>.instance.inputBlock.enabled);
         Frames(2);
         SpringPanel spring = panel.GetComponent<SpringPanel>();
-        Assert.Equal(-675f, spring.target.x);
+        Assert.Equal(-635f, spring.target.x);
         Assert.False(MonoSingleton<PopupManager>.instance.inputBlock.enabled);
         Frames(20);
         Assert.Equal(675f, panel.clipOffset.x, 0);

@@ -124,14 +124,14 @@ namespace GameServer
             Reply(p, id, new JsonObject { ["user"] = p.user.DeepClone(), ["gold"] = p.gold, ["vault0"] = p.vault.DeepClone() });
         }
 
-        /// <summary>Seats the player; the room goes to that player only.</summary>
+        /// <summary>Seats the player; the room goes to every seated player.</summary>
         void Join(Player p, JsonObject param)
         {
             if (p.id == "" || round > 0) return;
             p.nickname = (string)param["nickname"] ?? p.nickname;
             p.thumb = (string)param["thumb"] ?? p.thumb;
             if (!seats.Contains(p)) seats.Add(p);
-            Push(p, "room_updated", new JsonObject { ["room"] = Room() });
+            PushAll("room_updated", new JsonObject { ["room"] = Room() });
         }
 
         /// <summary>Once every seated player (two or more) is ready, the game begins.</summary>

@@ -167,10 +167,11 @@ public class UIWrapContent : MonoBehaviour
 
     public int itemSize = 100;
     public int minIndex;
+    public int maxIndex;
     public OnInitializeItem onInitializeItem;
 }
 
-/// <summary>Springs its panel's clip offset to the target.</summary>
+/// <summary>Springs its panel's local position to the target, shifting the clip offset by the opposite.</summary>
 public class SpringPanel : MonoBehaviour
 {
     public Vector3 target;
@@ -180,12 +181,15 @@ public class SpringPanel : MonoBehaviour
     {
         UIPanel panel = GetComponent<UIPanel>();
         float t = strength * Time.deltaTime;
-        panel.clipOffset = new Vector2(Mathf.Lerp(panel.clipOffset.x, -target.x, t), Mathf.Lerp(panel.clipOffset.y, -target.y, t));
-        if (System.Math.Abs(panel.clipOffset.x + target.x) < 0.01f && System.Math.Abs(panel.clipOffset.y + target.y) < 0.01f)
+        Vector3 before = transform.localPosition;
+        Vector3 after = new Vector3(Mathf.Lerp(before.x, target.x, t), Mathf.Lerp(before.y, target.y, t), Mathf.Lerp(before.z, target.z, t));
+        if (System.Math.Abs(after.x - target.x) < 0.01f && System.Math.Abs(after.y - target.y) < 0.01f)
         {
-            panel.clipOffset = new Vector2(-target.x, -target.y);
+            after = target;
             enabled = false;
         }
+        transform.localPosition = after;
+        panel.clipOffset = new Vector2(panel.clipOffset.x - (after.x - before.x), panel.clipOffset.y - (after.y - before.y));
     }
 }
 
