@@ -56,8 +56,6 @@ public class Gambler
     public float winRatio;
     public int order;
 
-    static Dictionary<String, int> pe;
-
     /// <summary>
     /// This constructor sets only the name, picture and gold. The other fields keep their language
     /// defaults, including a null cards list.

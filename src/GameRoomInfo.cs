@@ -26,7 +26,6 @@ public class GameRoomInfo
     private Hashtable _info;
     private ArrayList _seqs;
     private ArrayList _players;
-    private static Dictionary<string, int> pf;
 
     public GameRoomInfo(Hashtable room)
     {

@@ -6,7 +6,6 @@ namespace JsonData
 	public static class DATA
 	{
         public static Dictionary<int, int> LEVELS = new Dictionary<int, int>();		
-		static Dictionary<string, int> pg;
 
         /// <summary>
         /// Matching is exact and case sensitive; null, empty or unknown text gives UNIT_TYPE.NONE
