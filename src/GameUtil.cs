@@ -31,7 +31,7 @@ public class GameUtil
         // 1000000000000L = 1조 
         if (raiseGold >= 1000000000000L)
         {
-            mantissa = (double)raiseGold / (double)1000000000000L;
+            mantissa = (double)raiseGold / 1000000000000L;
             exponent = "T";
             //10T 아래는 소수점 표시
             if (raiseGold < 10000000000000L)
@@ -39,28 +39,28 @@ public class GameUtil
         }
         else if (raiseGold >= 1000000000L)
         {
-            mantissa = (double)raiseGold / (double)1000000000L;
+            mantissa = (double)raiseGold / 1000000000L;
             exponent = "B";
             if (raiseGold < 10000000000L)
                 isMagicNumber = true;
         }
         else if (raiseGold >= 1000000L)
         {
-            mantissa = (double)raiseGold / (double)1000000L;
+            mantissa = (double)raiseGold / 1000000L;
             exponent = "M";
             if (raiseGold < 10000000L)
                 isMagicNumber = true;
         }
         else if (raiseGold >= 1000L)
         {
-            mantissa = (double)raiseGold / (double)1000L;
+            mantissa = (double)raiseGold / 1000L;
             exponent = "K";
             if (raiseGold < 10000L)
                 isMagicNumber = true;
         }
         else
         {
-            mantissa = (double)raiseGold;
+            mantissa = raiseGold;
             exponent = string.Empty;
         }
 
@@ -90,11 +90,8 @@ public class GameUtil
 	/// </summary>
 	public static string CalculateCombination(List<Unit > cards)
 	{
-		bool isStraight = false;
-		bool isFlush = false;
-
-		isStraight = CheckStraight(cards);
-		isFlush = CheckFlush(cards);
+		bool isStraight = CheckStraight(cards);
+		bool isFlush = CheckFlush(cards);
 		
 		if (isStraight == true && isFlush == true)
 			return "STRAIGHTFLUSH";

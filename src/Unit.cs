@@ -112,16 +112,16 @@ public class Unit
 			switch (attribute)
 			{
 				case UNIT_TYPE.RAGE:
-					color = rageColor / (float)byte.MaxValue;
+					color = rageColor / byte.MaxValue;
 					break;
 				case UNIT_TYPE.DEMON:
-					color = demonColor  / (float)byte.MaxValue;
+					color = demonColor  / byte.MaxValue;
 					break;
 				case UNIT_TYPE.HUMAN:
-					color = humanColor  / (float)byte.MaxValue;
+					color = humanColor  / byte.MaxValue;
 					break;
 				case UNIT_TYPE.NATURE:
-					color = natureColor / (float)byte.MaxValue;
+					color = natureColor / byte.MaxValue;
 					break;
 			}
 
@@ -136,8 +136,7 @@ public class Unit
     {
         get
         {
-            float t1 = damage + combo;
-            return t1 / 15;
+            return (damage + combo) / 15f;
         }
     }
     public string abilityLocaleKey
@@ -145,8 +144,7 @@ public class Unit
         get
         {
             // The same raw-name key that ability looks up.
-            string str = abilityPrefix + GetUnitIDFromUnitName();
-            return str;
+            return abilityPrefix + GetUnitIDFromUnitName();
         }
     }
 
