@@ -22,7 +22,7 @@ public class ConditionalBuyPopup : ShopItemPopup
         CURRENCY_TYPE currencyType = ShopItem.ConvertCurrencyType(JsonUtil.ExtractString(shopItem, "currency_type", string.Empty));
         string currencyIcon = ShopItem.GetCurrencyIcon(currencyType);
         float price = JsonUtil.ExtractFloat(shopItem, "cost", 0f);
-        float scateRato = JsonUtil.ExtractFloat(shopItem, "scale_ratio", 1f);
+        float scaleRatio = JsonUtil.ExtractFloat(shopItem, "scale_ratio", 1f);
         int nSaleOff = JsonUtil.ExtractInt(shopItem, "sale", 0);
         SetPriceInfo(currencyIcon, price.ToString());
         string localeString = AutoSingleton<LocalizationManager>.Instance.Locale("cbp.saleFormat");
@@ -32,8 +32,8 @@ public class ConditionalBuyPopup : ShopItemPopup
         // Resets to native sprite size before scaling by "scale_ratio", e.g. 200x100 at 0.5
         // becomes 100x50.
         imgShopItem.MakePixelPerfect();
-        imgShopItem.width = (int)(imgShopItem.width * scateRato);
-        imgShopItem.height = (int)(imgShopItem.height * scateRato);
+        imgShopItem.width = (int)(imgShopItem.width * scaleRatio);
+        imgShopItem.height = (int)(imgShopItem.height * scaleRatio);
     }
 
     /// <summary>

@@ -60,10 +60,10 @@ public class Gambler
     /// This constructor sets only the name, picture and gold. The other fields keep their language
     /// defaults, including a null cards list.
     /// </summary>
-    public Gambler(string nNickname, string nPortait, int nGold)
+    public Gambler(string nNickname, string nPortrait, int nGold)
     {
         nickname = nNickname;
-        thumb = nPortait;
+        thumb = nPortrait;
         gold = nGold;
     }
 

@@ -24,7 +24,7 @@ public class GameUtil
     public static string GetValueKMBStyle(long raiseGold, out double mantissa, out string exponent)
     {
         // 가수가 10 미만이면 소수점 한 자리(예: 1.0T)로 표시한다. 0.05를 빼서 반올림되지 않게 한다
-        bool isMagicNumber = false;
+        bool showsOneDecimal = false;
 
         mantissa = 0.0;
         exponent = string.Empty;
@@ -35,28 +35,28 @@ public class GameUtil
             exponent = "T";
             //10T 아래는 소수점 표시
             if (raiseGold < 10000000000000L)
-                isMagicNumber = true;
+                showsOneDecimal = true;
         }
         else if (raiseGold >= 1000000000L)
         {
             mantissa = (double)raiseGold / 1000000000L;
             exponent = "B";
             if (raiseGold < 10000000000L)
-                isMagicNumber = true;
+                showsOneDecimal = true;
         }
         else if (raiseGold >= 1000000L)
         {
             mantissa = (double)raiseGold / 1000000L;
             exponent = "M";
             if (raiseGold < 10000000L)
-                isMagicNumber = true;
+                showsOneDecimal = true;
         }
         else if (raiseGold >= 1000L)
         {
             mantissa = (double)raiseGold / 1000L;
             exponent = "K";
             if (raiseGold < 10000L)
-                isMagicNumber = true;
+                showsOneDecimal = true;
         }
         else
         {
@@ -68,7 +68,7 @@ public class GameUtil
         if (mantissa == 0)
             return "0";
 
-        if (isMagicNumber)
+        if (showsOneDecimal)
         {
             // When the mantissa is below 10, one decimal is shown. Subtracting 0.05 turns rounding
             // into truncation, so 1290 gives 1.24 and prints "1.2K", and 9990 prints "9.9K"

@@ -116,9 +116,9 @@ public class UIDragScrollHelper : MonoBehaviour
     /// <summary>
     /// 重新生成grid主要是为了动态生成并刷新UIGrid里的信息。当子物体数量超过预先生成的数量时，添加UIWrapContent循环复用子物体.
     /// </summary>
-    /// <param name="childCont">child cont.</param>
+    /// <param name="childCount">child count.</param>
     /// <param name="itemDelegate">Item delegate.</param>
-    public void ResetGrid(int childCont, UIWrapContent.OnInitializeItem itemDelegate) {
+    public void ResetGrid(int childCount, UIWrapContent.OnInitializeItem itemDelegate) {
         // The previous wrap component and the panel's clip-move callback are dropped so the old
         // recycling stops.
         if (wrapContent != null) {
@@ -135,11 +135,11 @@ public class UIDragScrollHelper : MonoBehaviour
 
         }
 
-        // The first childCont pool items are laid out in a line from the origin; the rest are
+        // The first childCount pool items are laid out in a line from the origin; the rest are
         // hidden and moved to the parent so the grid no longer counts them. Example: cell size 100
         // puts item 3 at x 300, or at y -300 when vertical.
         for (int i = 0; i < itemList.Count; ++i) {
-            if (i < childCont) {                
+            if (i < childCount) {                
                 realItemList.Add(itemList[i]);
                 itemList[i].SetActive(true);
                 itemList[i].transform.parent = _transform;
@@ -163,7 +163,7 @@ public class UIDragScrollHelper : MonoBehaviour
         // More entries than pooled items: the pool covers the first rows and UIWrapContent
         // recycles them. Real indices are passed negated (0, -1, -2...), so minIndex for 25
         // entries is -24; a horizontal wrap counts up instead, from 0 to 24.
-        if (childCont > prepareItemCount) {
+        if (childCount > prepareItemCount) {
             for (int i = 0; i < prepareItemCount; ++i) {
                 itemDelegate(realItemList[i], -1, -i);
             }
@@ -172,15 +172,15 @@ public class UIDragScrollHelper : MonoBehaviour
             if (grid.arrangement == UIGrid.Arrangement.Horizontal) {
                 // Truncated to int, so a cell of 80.5 gives 80.
                 wrapContent.itemSize = (int)grid.cellWidth;
-                wrapContent.maxIndex = childCont - 1;
+                wrapContent.maxIndex = childCount - 1;
             } else if (grid.arrangement == UIGrid.Arrangement.Vertical) {
                 wrapContent.itemSize = (int)grid.cellHeight;
             }
             wrapContent.onInitializeItem = itemDelegate;
-            wrapContent.minIndex = grid.arrangement == UIGrid.Arrangement.Horizontal ? 0 : -childCont + 1;
+            wrapContent.minIndex = grid.arrangement == UIGrid.Arrangement.Horizontal ? 0 : -childCount + 1;
         } else {
-            // Bounded by both counts, so a zero or negative childCont calls nothing.
-            for (int i = 0; i < childCont && i < realItemList.Count; ++i) {
+            // Bounded by both counts, so a zero or negative childCount calls nothing.
+            for (int i = 0; i < childCount && i < realItemList.Count; ++i) {
                 itemDelegate(realItemList[i], -1, -i);
             }
         }

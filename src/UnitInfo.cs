@@ -138,10 +138,10 @@ public class UnitInfo : MonoBehaviour
 	/// <summary>
 	/// Does nothing unless comboDamage is above zero. activeUnit must already be set.
 	/// </summary>
-	public void ShowUnitCombo(bool isShowTotalDamae)
+	public void ShowUnitCombo(bool isShowTotalDamage)
 	{
 		if (activeUnit.comboDamage > 0) {
-			if (isShowTotalDamae) {
+			if (isShowTotalDamage) {
 				lbComboDamage.color = initLbComboDamageColor;
 				lbComboDamage.text = StringUtil.MakeFullString (new string[] {"+", activeUnit.comboDamage.ToString()});
 				lbTotalDamage.text = activeUnit.unitDamageForPoker;

@@ -9,7 +9,7 @@ public class UserVaultUI : MonoBehaviour
 	/// <summary>
 	/// Tracks the last event sent to the FSM, not the FSM's actual state.
 	/// </summary>
-	private bool isBattleVaultShawn;
+	private bool isBattleVaultShown;
 
 	void Start () {
 	
@@ -25,20 +25,20 @@ public class UserVaultUI : MonoBehaviour
 	/// </summary>
 	public void ShowHideMyBattleVault()
 	{
-		if (!isBattleVaultShawn) {
+		if (!isBattleVaultShown) {
 			myBattleVaultFSM.SendEvent("Show");
 			vaultUnitSetUI.ShowVaultsUnit();
-			isBattleVaultShawn = true;
+			isBattleVaultShown = true;
 		} else {
 			myBattleVaultFSM.SendEvent("Hide");
-			isBattleVaultShawn = false;
+			isBattleVaultShown = false;
 		}
 	}
 
 	public void HideMyBattleVaultUI()
 	{
 		myBattleVaultFSM.SendEvent("Hide");
-		isBattleVaultShawn = false;
+		isBattleVaultShown = false;
 	}
 
 	/// <summary>
@@ -46,13 +46,13 @@ public class UserVaultUI : MonoBehaviour
 	/// </summary>
 	public void ShowMyBattleVault()
 	{
-		isBattleVaultShawn = false;
+		isBattleVaultShown = false;
 		ShowHideMyBattleVault();
 	}
 
 	public void HideMyBattleVault()
 	{
-		isBattleVaultShawn = true;
+		isBattleVaultShown = true;
 		ShowHideMyBattleVault();
 	}
 

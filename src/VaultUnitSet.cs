@@ -68,9 +68,9 @@ public class VaultUnitSet : MonoSingleton<VaultUnitSet>
 		for (int i = 0; i < vaultUnitSet.Count; i++) 
 		{
 			Unit unit = vaultUnitSet [i];
-			var e = Instantiate (vaultUnitItem) as GameObject;
-			Transform tr = e.transform;
-			VaultUnitItem item = e.GetComponent <VaultUnitItem> ();
+			var itemObject = Instantiate (vaultUnitItem) as GameObject;
+			Transform tr = itemObject.transform;
+			VaultUnitItem item = itemObject.GetComponent <VaultUnitItem> ();
 
 			item.SetVaultUI(unit, alreadyReceivedUnits);
 
@@ -91,7 +91,7 @@ public class VaultUnitSet : MonoSingleton<VaultUnitSet>
 			tr.parent = grid.transform;
 			// Reparenting keeps world scale, so local scale is reset to fit the grid.
 			tr.localScale = Vector3.one;
-			vaultUnitItemList.Add(e);
+			vaultUnitItemList.Add(itemObject);
 		}
 
 		grid.Reposition ();

@@ -29,8 +29,8 @@ namespace HutongGames.PlayMaker.Actions {
         {
             // Permission is read from the global FSM bool "hasWritePermissions"; this action never
             // sets it.
-            bool hasPublishStreamPermssions = FsmVariables.GlobalVariables.GetFsmBool ("hasWritePermissions").Value;
-            if (!hasPublishStreamPermssions)
+            bool hasWritePermissions = FsmVariables.GlobalVariables.GetFsmBool ("hasWritePermissions").Value;
+            if (!hasWritePermissions)
             {
                 socialError = "You must have write permissions to call this function";
                 Debug.Log (socialError.Value);
